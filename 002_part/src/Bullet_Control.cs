@@ -1,0 +1,97 @@
+using UnityEngine;
+using System.Collections;
+
+public class Bullet_Control : MonoBehaviour {
+
+	public GameObject BloodEffect;
+	Vector3 PlayerDeadPosition;
+	public AudioSource audio;
+	public AudioClip shotSound;
+	GameObject g1,g2;
+
+	// Use this for initialization
+	void Start () {
+	 
+	    // 16.5 s outlives the longest coroutine (0.7 + 15 = 15.7 s); destroying the bullet earlier
+	    // would stop the respawn.
+	    Destroy (this.gameObject, 16.5f);
+		 
+	}
+	 
+	void OnTriggerEnter(Collider col)
+	{   
+		if(col.gameObject.tag=="Head_Shot")
+		{ 
+			// Disabling the collider makes one bullet score at most one hit.
+			GetComponent<Collider>().enabled = false;
+			print ("Head_Shot");
+			PlayerDeadPosition = col.transform.position;
+			// The head collider is a child, so the whole enemy is its parent.
+			Transform temp = col.transform.parent;
+			g1 = temp.gameObject;
+			g1.SetActive(false);
+			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y, PlayerDeadPosition.z), transform.rotation);
+			Remove_Text.IsTextVisible = true;
+			// Hides the head-shot text after 0.7 s, then restores the enemy 15 s later.
+			StartCoroutine (Player_Init ());
+			audio.PlayOneShot(shotSound, 1F);
+		}
+
+		if(col.gameObject.tag=="Enymy")
+		{ 
+			GetComponent<Collider>().enabled = false;
+			// Restores this patrolling enemy after 15 seconds.
+			StartCoroutine (Player_Init1 ());
+			g2 = col.gameObject;
+			g2.SetActive(false);
+			PlayerDeadPosition = col.transform.position;
+			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y + 1, PlayerDeadPosition.z), transform.rotation);
+		}
+
+		if(col.gameObject.tag=="Head_Shot1")
+		{ 
+			GetComponent<Collider>().enabled = false;
+			PlayerDeadPosition = col.transform.position;
+			Transform temp = col.transform.parent;
+			GameObject g1 = temp.gameObject;
+			// Spawned enemies are destroyed, not respawned.
+			Destroy(g1);
+			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y, PlayerDeadPosition.z), transform.rotation);
+			Remove_Text.IsTextVisible = true;
+			audio.PlayOneShot(shotSound, 1F);
+			StartCoroutine (Player_Init2 ());
+			// Frees a slot so Enemy_Genrator can spawn another.
+			Enemy_Genrator.SpaceshipCnt--;
+		}
+
+		if(col.gameObject.tag=="Enymy1")
+		{ 
+			GetComponent<Collider>().enabled = false;
+			Transform temp = col.transform.parent;
+			GameObject g1 = temp.gameObject;
+			Destroy(g1);
+			PlayerDeadPosition = col.transform.position;
+			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y + 1, PlayerDeadPosition.z), transform.rotation);
+			Enemy_Genrator.SpaceshipCnt--;
+		}
+	} 
+
+	IEnumerator Player_Init()
+	{
+		yield return new WaitForSeconds (0.7f);
+		Remove_Text.IsTextVisible = false;
+		yield return new WaitForSeconds (15f);
+		g1.SetActive (true);		
+	}
+
+	IEnumerator Player_Init1()
+	{
+		yield return new WaitForSeconds (15f);
+		g2.SetActive (true);
+	}
+	IEnumerator Player_Init2()
+	{
+		yield return new WaitForSeconds (0.7f);
+		Remove_Text.IsTextVisible = false;
+	}
+}
