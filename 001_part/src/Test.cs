@@ -4,6 +4,10 @@ using UnityEngine;
 [Serializable]
 public partial class Test : MonoBehaviour
 {
+    public float minFov;
+    public float maxFov;
+    public float sensitivity;
+
     public Test()
     {
         minFov = 15f;
