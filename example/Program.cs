@@ -23,7 +23,7 @@ public static class Program
 			if (a[0] == "scroll" || a[0] == "key")
 				Engine.Step();
 			if (a[0] == "look")
-				Camera.main.transform.rotation = Quaternion.Euler(float.Parse(a[1]), float.Parse(a[2]), 0);
+				Camera.main?.transform.rotation = Quaternion.Euler(float.Parse(a[1]), float.Parse(a[2]), 0);
 			if (a[0] == "show")
 				Show();
 		}
