@@ -396,9 +396,9 @@ namespace UnityEngine
 				routines.Add((owner, routine, Time.frameCount + (routine.Current is WaitForSeconds w ? (int)Math.Round(w.seconds * 60) : 1)));
 		}
 
-		internal static List<Collider> Colliders() => All<Collider>().Where(On).ToList();
+		internal static List<Collider> Colliders() => All<Collider>().Where(c => c.enabled).ToList();
 
-		static List<T> All<T>() => objects.Where(Live).SelectMany(o => o.components.OfType<T>()).ToList();
+		static List<T> All<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 		static bool Live(GameObject g) => g.activeInHierarchy && objects.Contains(g);
 		static bool On(Collider c) => c.enabled && Live(c.gameObject);
 
