@@ -113,7 +113,6 @@ public static class Program
 		Hit(Part("Body", tank, 0, 1.33f, 0), 0.8f).tag = "Enymy1";
 		var generator = new GameObject("Enemy_Genrator").AddComponent<Enemy_Genrator>();
 		generator.sphere = tank;
-		generator.numOfRefPoints = 3;
 	}
 
 	// An enemy with its head at headHeight above it, and the gun it shoots back with.

@@ -185,6 +185,7 @@ public class JobTests
 			if (n > 3)
 				Fire(Part(Tank(n - 3), "Enymy1"));
 			Engine.Run(1);
+			Assert.True(Tank(n).transform.position.z > 3);
 			points.Add(System.Math.Round(Tank(n).transform.position.x / 10));
 		}
 		for (int n = 1; n < points.Count; n++)

@@ -11,7 +11,7 @@ public class Enemy_Genrator : MonoBehaviour {
 	int Object_Creation_Timer = 60;
 	int timer;
 	int LastPosition;
-	public int numOfRefPoints = 15;
+	public int numOfRefPoints = 3;
 
 	public GameObject sphere;
 	/// <summary>

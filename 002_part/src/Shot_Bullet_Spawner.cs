@@ -35,8 +35,8 @@ public class Shot_Bullet_Spawner : MonoBehaviour {
 			StartCoroutine(Stop_GunReload_Anim());
 			Rigidbody dup = Instantiate(bulletPrefab, firePosition.position, firePosition.rotation) as Rigidbody;
 			Instantiate(Fire_Effect, firePosition.position, firePosition.rotation);
-			// Force scales with frame time: at 60 fps, 75000 / 60 = 1250.
-			dup.AddForce(firePosition.up*75000*Time.deltaTime);
+			// One-time force, the 75000 / 60 that was tuned at 60 fps.
+			dup.AddForce(firePosition.up*1250);
 			audio.PlayOneShot(shotSound, 1F);
 		}
 		  
