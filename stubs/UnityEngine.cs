@@ -14,9 +14,9 @@ namespace UnityEngine
 		public virtual string name { get; set; }
 		internal Object Clone() => (Object)MemberwiseClone();
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			var source = original as GameObject ?? ((Component)original).gameObject;
+			var source = original as GameObject ?? (original as Component).gameObject;
 			var map = new Dictionary<Object, Object>();
 			var copy = source.Copy(map);
 			// References into the original point at the matching part of the copy.
@@ -30,7 +30,7 @@ namespace UnityEngine
 			copy.transform.parent = null;
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return map[original];
+			return (T)map[original];
 		}
 
 		public static void Destroy(Object obj, float t = 0)

@@ -26,7 +26,7 @@ public class JobTests
 	static void Look(float x, float y) => Camera.main.transform.rotation = Quaternion.Euler(x, y, 0);
 
 	static GameObject Fire(Vector3 at) =>
-		((Rigidbody)Object.Instantiate(Find<Shot_Bullet_Spawner>("Gun").bulletPrefab, at, Quaternion.identity)).gameObject;
+		Object.Instantiate(Find<Shot_Bullet_Spawner>("Gun").bulletPrefab, at, Quaternion.identity).gameObject;
 
 	[Fact]
 	public void Splash_loads_the_game_after_4_s()
@@ -168,7 +168,7 @@ public class JobTests
 	public void Blood_effect_faces_the_player_for_1_7_s()
 	{
 		var prefab = Find<Shot_Bullet_Spawner>("Gun").bulletPrefab.GetComponent<Bullet_Control>().BloodEffect;
-		var effect = (GameObject)Object.Instantiate(prefab, new Vector3(10, 0, 0), Quaternion.identity);
+		var effect = Object.Instantiate(prefab, new Vector3(10, 0, 0), Quaternion.identity);
 		Engine.Step();
 		Engine.Run(1.6f);
 		Assert.Equal(-1, (effect.transform.rotation * new Vector3(0, 0, 1)).x, 3);
@@ -198,7 +198,7 @@ public class JobTests
 	[Fact]
 	public void Spawned_enemies_walk_on_the_ground_and_stop_within_7_units()
 	{
-		var tank = (GameObject)Object.Instantiate(Find<Enemy_Genrator>("Enemy_Genrator").sphere, new Vector3(8, -2.63f, 0), Quaternion.identity);
+		var tank = Object.Instantiate(Find<Enemy_Genrator>("Enemy_Genrator").sphere, new Vector3(8, -2.63f, 0), Quaternion.identity);
 		var target = GameObject.Find("Lookat_Point").transform.position;
 		float start = Vector3.Distance(tank.transform.position, target);
 		Engine.Run(1);

@@ -28,7 +28,7 @@ public class Enemy_Bullet_Shoot : MonoBehaviour {
 			print ("Bullet Fire");
 			// Holds the fire animation for one second.
 			StartCoroutine(Stop_GunReload_Anim());
-			Rigidbody dup = Instantiate(bulletPrefab, EnemyfirePosition.position, EnemyfirePosition.rotation) as Rigidbody;
+			Instantiate(bulletPrefab, EnemyfirePosition.position, EnemyfirePosition.rotation);
 			audio.PlayOneShot(shotSound, 1F);
 		}
 

@@ -64,7 +64,7 @@ public class Enemy_Genrator : MonoBehaviour {
 			// At most 3 spawned enemies alive at once.
 			if(SpaceshipCnt < 3)
 			{
-			currentGameObject = ((GameObject)Instantiate(sphere , new Vector3(x_value, y_value, z_value), Quaternion.identity));
+			currentGameObject = Instantiate(sphere , new Vector3(x_value, y_value, z_value), Quaternion.identity);
 
 			Enemy_Tank_Count++;
 			

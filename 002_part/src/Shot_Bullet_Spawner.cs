@@ -33,7 +33,7 @@ public class Shot_Bullet_Spawner : MonoBehaviour {
 			print("Bullet Fire");
 			Gun_Shake_Anim.SetBool("Gun_Shake", true);
 			StartCoroutine(Stop_GunReload_Anim());
-			Rigidbody dup = Instantiate(bulletPrefab, firePosition.position, firePosition.rotation) as Rigidbody;
+			Rigidbody dup = Instantiate(bulletPrefab, firePosition.position, firePosition.rotation);
 			Instantiate(Fire_Effect, firePosition.position, firePosition.rotation);
 			// One-time force, the 75000 / 60 that was tuned at 60 fps.
 			dup.AddForce(firePosition.up*1250);
