@@ -27,10 +27,9 @@ public class Bullet_Control : MonoBehaviour {
 			print ("Head_Shot");
 			PlayerDeadPosition = col.transform.position;
 			// The head collider is a child, so the whole enemy is its parent.
-			Transform temp = col.transform.parent;
-			g1 = temp.gameObject;
+			g1 = col.transform.parent.gameObject;
 			g1.SetActive(false);
-			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y, PlayerDeadPosition.z), transform.rotation);
+			Instantiate (BloodEffect, PlayerDeadPosition, transform.rotation);
 			Remove_Text.IsTextVisible = true;
 			// Hides the head-shot text after 0.7 s, then restores the enemy 15 s later.
 			StartCoroutine (Player_Init ());
@@ -52,11 +51,9 @@ public class Bullet_Control : MonoBehaviour {
 		{ 
 			GetComponent<Collider>().enabled = false;
 			PlayerDeadPosition = col.transform.position;
-			Transform temp = col.transform.parent;
-			GameObject g1 = temp.gameObject;
 			// Spawned enemies are destroyed, not respawned.
-			Destroy(g1);
-			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y, PlayerDeadPosition.z), transform.rotation);
+			Destroy(col.transform.parent.gameObject);
+			Instantiate (BloodEffect, PlayerDeadPosition, transform.rotation);
 			Remove_Text.IsTextVisible = true;
 			audio.PlayOneShot(shotSound, 1F);
 			StartCoroutine (Player_Init2 ());
@@ -67,9 +64,7 @@ public class Bullet_Control : MonoBehaviour {
 		if(col.gameObject.tag=="Enymy1")
 		{ 
 			GetComponent<Collider>().enabled = false;
-			Transform temp = col.transform.parent;
-			GameObject g1 = temp.gameObject;
-			Destroy(g1);
+			Destroy(col.transform.parent.gameObject);
 			PlayerDeadPosition = col.transform.position;
 			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y + 1, PlayerDeadPosition.z), transform.rotation);
 			Enemy_Genrator.SpaceshipCnt--;

@@ -89,8 +89,7 @@ public class Enemy_Genrator : MonoBehaviour {
 			return num; 
 		}
 
-			int num1 = GetNonRepateativePosition();
-			return num1;
+			return GetNonRepateativePosition();
 		 
 	}
 }

@@ -34,7 +34,7 @@ public class Raycast_Demo : MonoBehaviour {
 				Enemy.GetComponent<Renderer> ().material.color = Color.red;
 			Debug.DrawRay (transform.position, transform.TransformDirection (Vector3.back) * rayLength, Color.green);
 			// Accumulates seconds on target; over one second sets isFire.
-			Bullet_Fire_Cnt += 1*Time.deltaTime;
+			Bullet_Fire_Cnt += Time.deltaTime;
 				if(Bullet_Fire_Cnt > 1)
 				{
 					Bullet_Fire_Cnt = 0;
