@@ -21,8 +21,8 @@ public class Enemy_Bullet_Shoot : MonoBehaviour {
 		BulletInitTime++;
 		// The threshold is redrawn each frame from 300..499 frames, about 5 to 8 seconds at 60
 		// fps.
-		int I = Random.Range (300, 500);
-		if (BulletInitTime >= I)
+		int FireTime = Random.Range (300, 500);
+		if (BulletInitTime >= FireTime)
 		{
 			BulletInitTime = 0;
 			print ("Bullet Fire");
