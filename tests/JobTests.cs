@@ -132,13 +132,13 @@ public class JobTests
 		Fire(Part(Tank(1), "Head_Shot1"));
 		Engine.Step();
 		Assert.Null(Tank(1));
-		Assert.Equal(1, Enemy_Genrator.SpaceshipCnt);
+		Assert.Equal(1, Enemy_Genrator.TankCnt);
 		Assert.True(Remove_Text.IsTextVisible);
 		Assert.Contains("sound: head_shot", Out);
 		Fire(Part(Tank(2), "Enymy1"));
 		Engine.Step();
 		Assert.Null(Tank(2));
-		Assert.Equal(0, Enemy_Genrator.SpaceshipCnt);
+		Assert.Equal(0, Enemy_Genrator.TankCnt);
 		Assert.Equal(2, Engine.objects.Count(o => o.name == "Blood_Effect(Clone)"));
 	}
 
@@ -192,7 +192,7 @@ public class JobTests
 			Assert.NotEqual(points[n - 1], points[n]);
 		Engine.Run(2);
 		Assert.Null(Tank(13));
-		Assert.Equal(3, Enemy_Genrator.SpaceshipCnt);
+		Assert.Equal(3, Enemy_Genrator.TankCnt);
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ public class Bullet_Control : MonoBehaviour {
 	Vector3 PlayerDeadPosition;
 	public AudioSource audio;
 	public AudioClip shotSound;
-	GameObject g1,g2;
+	GameObject HeadShotEnemy,BodyShotEnemy;
 
 	// Use this for initialization
 	void Start () {
@@ -27,12 +27,12 @@ public class Bullet_Control : MonoBehaviour {
 			print ("Head_Shot");
 			PlayerDeadPosition = col.transform.position;
 			// The head collider is a child, so the whole enemy is its parent.
-			g1 = col.transform.parent.gameObject;
-			g1.SetActive(false);
+			HeadShotEnemy = col.transform.parent.gameObject;
+			HeadShotEnemy.SetActive(false);
 			Instantiate (BloodEffect, PlayerDeadPosition, transform.rotation);
 			Remove_Text.IsTextVisible = true;
 			// Hides the head-shot text after 0.7 s, then restores the enemy 15 s later.
-			StartCoroutine (Player_Init ());
+			StartCoroutine (Hide_Text_Restore_Enemy ());
 			audio.PlayOneShot(shotSound, 1F);
 		}
 
@@ -40,9 +40,9 @@ public class Bullet_Control : MonoBehaviour {
 		{ 
 			GetComponent<Collider>().enabled = false;
 			// Restores this patrolling enemy after 15 seconds.
-			StartCoroutine (Player_Init1 ());
-			g2 = col.gameObject;
-			g2.SetActive(false);
+			StartCoroutine (Restore_Enemy ());
+			BodyShotEnemy = col.gameObject;
+			BodyShotEnemy.SetActive(false);
 			PlayerDeadPosition = col.transform.position;
 			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y + 1, PlayerDeadPosition.z), transform.rotation);
 		}
@@ -56,9 +56,9 @@ public class Bullet_Control : MonoBehaviour {
 			Instantiate (BloodEffect, PlayerDeadPosition, transform.rotation);
 			Remove_Text.IsTextVisible = true;
 			audio.PlayOneShot(shotSound, 1F);
-			StartCoroutine (Player_Init2 ());
+			StartCoroutine (Hide_Text ());
 			// Frees a slot so Enemy_Genrator can spawn another.
-			Enemy_Genrator.SpaceshipCnt--;
+			Enemy_Genrator.TankCnt--;
 		}
 
 		if(col.gameObject.tag=="Enymy1")
@@ -67,24 +67,24 @@ public class Bullet_Control : MonoBehaviour {
 			Destroy(col.transform.parent.gameObject);
 			PlayerDeadPosition = col.transform.position;
 			Instantiate (BloodEffect, new Vector3(PlayerDeadPosition.x, PlayerDeadPosition.y + 1, PlayerDeadPosition.z), transform.rotation);
-			Enemy_Genrator.SpaceshipCnt--;
+			Enemy_Genrator.TankCnt--;
 		}
 	} 
 
-	IEnumerator Player_Init()
+	IEnumerator Hide_Text_Restore_Enemy()
 	{
 		yield return new WaitForSeconds (0.7f);
 		Remove_Text.IsTextVisible = false;
 		yield return new WaitForSeconds (15f);
-		g1.SetActive (true);		
+		HeadShotEnemy.SetActive (true);		
 	}
 
-	IEnumerator Player_Init1()
+	IEnumerator Restore_Enemy()
 	{
 		yield return new WaitForSeconds (15f);
-		g2.SetActive (true);
+		BodyShotEnemy.SetActive (true);
 	}
-	IEnumerator Player_Init2()
+	IEnumerator Hide_Text()
 	{
 		yield return new WaitForSeconds (0.7f);
 		Remove_Text.IsTextVisible = false;

@@ -17,7 +17,7 @@ public class Enemy_Genrator : MonoBehaviour {
 	/// <summary>
 	/// Live spawned enemies, decremented by Bullet_Control when one is killed.
 	/// </summary>
-	public static int SpaceshipCnt = 0;
+	public static int TankCnt = 0;
 	private static int Enemy_Tank_Count;
 
 
@@ -28,7 +28,7 @@ public class Enemy_Genrator : MonoBehaviour {
 		LastPosition = -1;
 		timer = 0;
 		// Statics outlive the scene, so they are reset here.
-		SpaceshipCnt = 0; 
+		TankCnt = 0; 
 
 		RefPointsArray_X = new float[numOfRefPoints];
 		RefPointsArray_Z = new float[numOfRefPoints];
@@ -62,7 +62,7 @@ public class Enemy_Genrator : MonoBehaviour {
 			float y_value= -2.63f;
 
 			// At most 3 spawned enemies alive at once.
-			if(SpaceshipCnt < 3)
+			if(TankCnt < 3)
 			{
 			currentGameObject = Instantiate(sphere , new Vector3(x_value, y_value, z_value), Quaternion.identity);
 
@@ -70,9 +70,9 @@ public class Enemy_Genrator : MonoBehaviour {
 			
 			currentGameObject.name = "Enymy_Tank_" + Enemy_Tank_Count;
 			
-			SpaceshipCnt++;
+			TankCnt++;
 			 
-			print("Object created at: " + SpaceshipCnt);	
+			print("Object created at: " + TankCnt);	
 			}		 
 		}
 	}
